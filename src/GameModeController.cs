@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameModeController : MonoBehaviour
+{
+    public enum GameModes
+    {
+        HillClimbing
+    }
+}

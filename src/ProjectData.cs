@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ProjectData : ScriptableObject
+{
+    public int MapCount;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class gameScriptHillClimb : MonoBehaviour
+{
+    public bool isCrashed;
+    public bool isParking;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class parkingArea : MonoBehaviour
+{
+    public GameObject car;
+}
