@@ -14,6 +14,7 @@ public class LevelButtonController : MonoBehaviour
     public int LevelCount;
     private string LevelName;
     public bool isLocked =true;
+    private string GameModeName = GameModeController.GameModes.HillClimbing.ToString();
     private void Awake()
     {
         LevelName = gameObject.name;
@@ -27,7 +28,7 @@ public class LevelButtonController : MonoBehaviour
         LevelName = gameObject.name;
         LevelCount = int.Parse(LevelName.Split('_')[1]);
 
-        foreach(string level in PlayerPrefs.GetString("PassedLevels", string.Empty).Split(','))
+        foreach(string level in PlayerPrefs.GetString(GameModeName + "PassedLevels", string.Empty).Split(','))
         {
             if(level == LevelName)
             {
@@ -36,7 +37,7 @@ public class LevelButtonController : MonoBehaviour
             }
         }
 
-        if (PlayerPrefs.GetString("CurrentLevel", string.Empty) == LevelName || LevelName == "Level_1")
+        if (PlayerPrefs.GetString(GameModeName + "CurrentLevel", string.Empty) == LevelName || LevelName == "Level_1")
         {
             // A level is current only while not passed. Level_1 counts as current until it is
             // passed.
@@ -76,7 +77,7 @@ public class LevelButtonController : MonoBehaviour
     private void OnButton(GameObject aButton)
     {
         Debug.Log("Seçilen level : " + LevelCount);
-        PlayerPrefs.SetInt("ClickedLevel", LevelCount);
+        PlayerPrefs.SetInt(GameModeName + "ClickedLevel", LevelCount);
         SceneManager.LoadScene("GameScreen");
     }
 }

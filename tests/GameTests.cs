@@ -145,6 +145,7 @@ public class GameTests
         Assert.Equal(new[] { "Current:True", "Locked:False" }, new[] { Look(1), Look(2) });
         Play(1);
         Assert.Equal("GameScreen", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, PlayerPrefs.GetInt("HillClimbingClickedLevel"));
     }
 
     [Fact]
@@ -171,14 +172,39 @@ public class GameTests
     }
 
     [Fact]
-    public void FinishRecordsTheLevelAndParks()
+    public void FinishPassesTheClickedLevelAndTheLevelSelectShowsIt()
     {
         ToLevelSelect();
         Play(1);
         CrossFinish(Car);
         Assert.True(Find("game").GetComponent<gameScriptHillClimb>().isParking);
+        Host.Load("MainScreen");
+        Assert.Equal(new[] { "Passed:True", "Current:True", "Locked:False" }, new[] { Look(1), Look(2), Look(3) });
+    }
+
+    [Fact]
+    public void ReplayingAPassedLevelOnlyAdvancesTheClickedLevel()
+    {
+        ToLevelSelect();
+        Play(1);
+        CrossFinish(Car);
+        Host.Load("MainScreen");
+        Play(1);
+        CrossFinish(Car);
         Assert.Equal("ASD,Level_1", PlayerPrefs.GetString("HillClimbingPassedLevels"));
         Assert.Equal("Level_2", PlayerPrefs.GetString("HillClimbingCurrentLevel"));
+        Assert.Equal(2, PlayerPrefs.GetInt("HillClimbingClickedLevel"));
+    }
+
+    [Fact]
+    public void FinishingLevel40WrapsToLevel1()
+    {
+        PlayerPrefs.SetString("HillClimbingCurrentLevel", "Level_40");
+        ToLevelSelect();
+        Play(40);
+        CrossFinish(Car);
+        Assert.Equal(1, PlayerPrefs.GetInt("HillClimbingClickedLevel"));
+        Assert.Equal("Level_1", PlayerPrefs.GetString("HillClimbingCurrentLevel"));
     }
 
     [Fact]
