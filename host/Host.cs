@@ -26,6 +26,7 @@ public static class Host
         Debug.Log("Weather: " + string.Join(", ", new[] { "FXRain", "FXBlowingLeaves", "FXSnow" }.Where(fx => GameObject.Find(fx) != null)));
         Debug.Log("> the game asks for ads");
         AdManager.instance.Initialize("RewardedVideo");
+        Debug.Log("Rewarded video watched: " + AdManager.instance.isShowedRewardedAd);
         AdManager.instance.Initialize("Interstitial");
         Debug.Log("BeforeAdsCanvas on screen: " + (GameObject.Find("BeforeAdsCanvas(Clone)") != null));
         Run(2.1f);

@@ -132,6 +132,7 @@ public class AdManager : MonoBehaviour
        
        RequestBanner();
        RequestInterstitial();
+       RequestRewardBasedVideo();
    }
 
    public void Initialize(string AdID, string sceneName = "")
@@ -271,6 +272,7 @@ public class AdManager : MonoBehaviour
       while (!isRewardedVideoReady) {
          yield return null;
       }
+      GoogleMobileAd.ShowRewardedVideo();
       
       
    }
@@ -342,6 +344,14 @@ public class AdManager : MonoBehaviour
   }
 
   private void InitializeRewardBasedVideoActions() {
+     if (rewardBasedEventHandlersSet) {
+        return;
+     }
+     rewardBasedEventHandlersSet = true;
+     GoogleMobileAd.OnRewardedVideoLoaded += HandleOnRewardedVideoLoaded;
+     GoogleMobileAd.OnRewardedVideoAdOpened += HandleOnRewardedVideoAdOpened;
+     GoogleMobileAd.OnRewarded += HandleOnRewarded;
+     GoogleMobileAd.OnRewardedVideoAdClosed += HandleOnRewardedVideoAdClosed;
   }
 
 

@@ -22,7 +22,23 @@ public static class GoogleMobileAd
 
     public static void DestroyBanner(int id) => Banners.Remove(id);
 
-    public static void LoadRewardedVideo() => IsRewardedVideoReady = true;
+    public static event Action OnRewardedVideoLoaded, OnRewardedVideoAdOpened, OnRewardedVideoAdClosed;
+    public static event Action<string, int> OnRewarded;
+
+    public static void LoadRewardedVideo()
+    {
+        IsRewardedVideoReady = true;
+        OnRewardedVideoLoaded?.Invoke();
+    }
+
+    public static void ShowRewardedVideo()
+    {
+        IsRewardedVideoReady = false;
+        Debug.Log("[Ads] rewarded video shown");
+        OnRewardedVideoAdOpened?.Invoke();
+        OnRewarded?.Invoke("reward", 1);
+        OnRewardedVideoAdClosed?.Invoke();
+    }
 }
 
 public static class UM_AdManager

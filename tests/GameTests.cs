@@ -125,6 +125,16 @@ public class GameTests
     }
 
     [Fact]
+    public void RewardedVideoIsShownAndRewards()
+    {
+        ToLevelSelect();
+        AdManager.instance.Initialize("RewardedVideo");
+        Assert.True(AdManager.instance.isShowedRewardedAd);
+        Assert.False(AdManager.instance.isRewardedVideoReady);
+        Assert.Contains("[Ads] rewarded video shown", console.ToString());
+    }
+
+    [Fact]
     public void BoughtNoAdsSetsNothingUpAndShowsNothing()
     {
         PlayerPrefs.SetInt("NoAds", 1);
