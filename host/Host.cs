@@ -17,7 +17,7 @@ public static class Host
         Load("Init");
         Run(2.1f);
         ShowLevels();
-        var level = Enumerable.Range(1, 40).Select(n => GameObject.Find("Level_" + n).GetComponent<Button>()).First(b => b.interactable);
+        var level = Enumerable.Range(1, 40).Select(n => GameObject.Find("Level_" + n)).First(b => b.GetComponent<Image>().sprite == Current).GetComponent<Button>();
         Debug.Log("> click " + level.gameObject.name);
         level.onClick.Invoke();
         Run(0.1f);
