@@ -52,17 +52,22 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool kept, inScene = true;
+        internal readonly bool inScene;
+        internal bool kept;
         private bool active = true;
         public string tag = "Untagged";
         public readonly Transform transform;
 
-        public GameObject(string name)
+        public GameObject(string name) : this(name, true) { }
+
+        // A prefab asset (inScene false) is in no scene: never found, woken or updated.
+        internal GameObject(string name, bool inScene)
         {
             this.name = name;
+            this.inScene = inScene;
             transform = new Transform { gameObject = this };
             components.Add(transform);
-            Engine.objects.Add(this);
+            if (inScene) Engine.objects.Add(this);
         }
 
         public bool activeSelf => active;
@@ -256,8 +261,7 @@ namespace UnityEngine
             var file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             if (File.Exists(file + ".txt")) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ".txt") };
             if (!File.Exists(file + ".prefab")) return null;
-            var prefab = new GameObject(Path.GetFileName(path)) { inScene = false };
-            Engine.objects.Remove(prefab);
+            var prefab = new GameObject(Path.GetFileName(path), false);
             foreach (var line in File.ReadLines(file + ".prefab").Select(l => l.Split(':', 2)).Where(l => l.Length == 2))
             {
                 var value = line[1].Trim();
