@@ -1,6 +1,7 @@
 // The start: plays the Unity engine's part for the game's scripts. It builds each scene they ask for when it becomes
 // active, runs frames, clicks and drives the car over the finish line as a player would, and prints what the game shows.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,7 +18,7 @@ public static class Host
         Load("Init");
         Run(2.1f);
         ShowLevels();
-        var level = Enumerable.Range(1, 40).Select(n => GameObject.Find("Level_" + n)).First(b => b.GetComponent<Image>().sprite == Current).GetComponent<Button>();
+        var level = Levels().First(b => b.GetComponent<Image>().sprite == Current).GetComponent<Button>();
         Debug.Log("> click " + level.gameObject.name);
         level.onClick.Invoke();
         Run(0.1f);
@@ -51,7 +52,9 @@ public static class Host
         for (int i = 0; i < MathF.Round(seconds * 30f); i++) Engine.Frame(1f / 30f);
     }
 
-    private static void ShowLevels() => Debug.Log("Levels: " + string.Join(" ", Enumerable.Range(1, 40).Select(n => GameObject.Find("Level_" + n))
+    private static IEnumerable<GameObject> Levels() => Enumerable.Range(1, 40).Select(n => GameObject.Find("Level_" + n));
+
+    private static void ShowLevels() => Debug.Log("Levels: " + string.Join(" ", Levels()
         .Select(b => $"{b.transform.Find("LevelText").GetComponent<Text>().text}:{b.GetComponent<Image>().sprite.name}{(b.GetComponent<Button>().interactable ? "" : "(x)")}")));
 
     private static void Build(string scene)
