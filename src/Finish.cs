@@ -11,10 +11,11 @@ public class Finish : MonoBehaviour {
 
     private void OnTriggerEnter(Collider other)
     {
-        // Counts only a hit from an object whose root is tagged Player, and only while the game
+        // Counts only the first hit from an object whose root is tagged Player, and only while the game
         // object reports no crash.
         if(isReady && !GameObject.Find("game").GetComponent<gameScriptHillClimb>().isCrashed && other.transform.root.tag == "Player")
         {
+            isReady = false;
             string GameModeName = GameModeController.GameModes.HillClimbing.ToString();
             int ClickedLevel = PlayerPrefs.GetInt(GameModeName + "ClickedLevel", 1);
             bool isPassed = false;

@@ -187,6 +187,7 @@ public class GameTests
         ToLevelSelect();
         Play(1);
         CrossFinish(Car);
+        CrossFinish(Car);
         Assert.True(Find("game").GetComponent<gameScriptHillClimb>().isParking);
         Host.Load("MainScreen");
         Assert.Equal(new[] { "Passed:True", "Current:True", "Locked:False" }, new[] { Look(1), Look(2), Look(3) });
