@@ -128,6 +128,10 @@ public class AdManager : MonoBehaviour
 
    public void LoadAdNetworks()
    {
+       if (NO_ADS)
+       {
+           return;
+       }
        Debug.Log("Reklamlar yükleniyor.");
        
        RequestBanner();

@@ -143,6 +143,7 @@ public class GameTests
         Host.Load("Init");
         foreach (var id in new[] { "ShowBanner", "Interstitial", "RewardedVideo" }) AdManager.instance.Initialize(id);
         Host.Run(2.1f);
+        Play(1);
         Assert.Equal(banners, GoogleMobileAd.Banners.Count);
         Assert.DoesNotContain("[Ads]", console.ToString());
     }
