@@ -200,6 +200,7 @@ public class AdManager : MonoBehaviour
          case Ads.Admob:
             UM_AdManager.DestroyBanner(Banner1);
             GoogleMobileAd.DestroyBanner(Banner1);
+            Banner1 = -1;
             break;
       }
    }
@@ -287,7 +288,7 @@ public class AdManager : MonoBehaviour
 
    //BANNER
    private void RequestBanner() {
-       // -1 means no banner has been created yet. No banner is created while "Merged_MenuScreen"
+       // -1 means there is no banner (none created yet, or destroyed). No banner is created while "Merged_MenuScreen"
        // is the active scene.
        if (Banner1 == -1)
        {
