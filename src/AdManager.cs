@@ -288,8 +288,8 @@ public class AdManager : MonoBehaviour
 
    //BANNER
    private void RequestBanner() {
-       // -1 means there is no banner (none created yet, or destroyed). No banner is created while "Merged_MenuScreen"
-       // is the active scene.
+       // -1 means there is no banner (none created yet, or destroyed). No banner is created while
+       // "Merged_MenuScreen" is the active scene.
        if (Banner1 == -1)
        {
            if (SceneManager.GetActiveScene().name != "Merged_MenuScreen")

@@ -11,8 +11,8 @@ public class Finish : MonoBehaviour {
 
     private void OnTriggerEnter(Collider other)
     {
-        // Counts only the first hit from an object whose root is tagged Player, and only while the game
-        // object reports no crash.
+        // Counts only the first hit from an object whose root is tagged Player, and only while the
+        // game object reports no crash.
         if(isReady && !GameObject.Find("game").GetComponent<gameScriptHillClimb>().isCrashed && other.transform.root.tag == "Player")
         {
             isReady = false;
