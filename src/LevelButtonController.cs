@@ -41,7 +41,7 @@ public class LevelButtonController : MonoBehaviour
         {
             // A level is current only while not passed. Level_1 counts as current until it is
             // passed.
-            isCurrent = true && !isPassed ? true : false;
+            isCurrent = !isPassed;
         }
 
 
