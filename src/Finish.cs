@@ -55,21 +55,21 @@ public class Finish : MonoBehaviour {
 
     
     /// <summary>
-    /// Levels 1-8 come back unchanged. Level 10 gives targetTen 9, slot 1, so 7.
+    /// Levels 1-8 come back unchanged. Level 10 gives highestLevel 9, slot 1, so 7.
     /// </summary>
     private int RandomLevel(int level)
     {
         if(level > 8)
         {
-            int tenModule = (level-1) / 8;
-            int targetTen = 8 + tenModule;
+            int blockIndex = (level-1) / 8;
+            int highestLevel = 8 + blockIndex;
 
-            int[] ReplaceTable = new int[] { targetTen, targetTen-2, targetTen-1, targetTen-2, targetTen-3, targetTen-2, targetTen-1, targetTen };
+            int[] ReplaceTable = new int[] { highestLevel, highestLevel-2, highestLevel-1, highestLevel-2, highestLevel-3, highestLevel-2, highestLevel-1, highestLevel };
             // Slot 0..7 within the level's block of eight. For example, 9 gives slot 0 and 16
             // gives slot 7.
-            int digitTen = level % 8 -1 < 0 ? 7 : level % 8-1;
+            int slot = level % 8 -1 < 0 ? 7 : level % 8-1;
 
-            return ReplaceTable[digitTen];
+            return ReplaceTable[slot];
         }
         else
         {
